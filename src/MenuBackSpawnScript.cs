@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns decorative objects behind the menu, each removed after lifeTime seconds.
+/// </summary>
+public class MenuBackSpawnScript : MonoBehaviour {
+    private float lastSpawn;
+    public float spawnRate;
+    public float lifeTime;
+    public GameObject[] ObjectList;
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+	// Update is called once per frame
+    void Update()
+    {
+        
+	    if(Time.time > lastSpawn + spawnRate)
+        {
+            Spawn();
+        }
+    }
+
+    private void Spawn()
+    {
+        lastSpawn = Time.time;
+        // Picks from the first three entries only, so ObjectList needs at least three.
+        int nextSpawn = Random.Range(0, 3);
+        GameObject food = Instantiate(ObjectList[nextSpawn]) as GameObject;
+
+        Destroy(food, lifeTime);
+
+        Vector3 pos = new Vector3();
+        pos.x = Random.Range(-20.0f, 20.0f);
+        pos.y = -2;
+        pos.z = Random.Range(-5.0f, 40.0f);
+
+        Vector3 a = new Vector3();
+        Vector3 b = new Vector3();
+        a.x = (float)Random.Range(-1.0f, 1.0f);
+        a.y = (float)-0;
+        a.z = (float)Random.Range(-1.0f, 1.0f); 
+        b.x = (float)Random.Range(-1.0f, 1.0f);
+        b.y = (float)-0;
+        b.z = (float)Random.Range(-1.0f, 1.0f);
+        
+        food.transform.position = pos;
+        food.rigidbody.AddForceAtPosition(a * 5, b);
+        food.transform.RotateAround(new Vector3(1,0,0),70);
+    }
+}
