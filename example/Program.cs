@@ -164,8 +164,7 @@ public static class Program
 
     private static GameObject Food()
     {
-        GameObject food = Clickable(Body(Visible("Food", 0, 0, 0)), 0.15f);
-        food.tag = "Food";
+        GameObject food = Pickup("Food", "Food");
         FoodScript script = food.AddComponent<FoodScript>();
         script.minEnergy = 0.5f;
         script.maxEnergy = 1.5f;
@@ -175,14 +174,21 @@ public static class Program
 
     private static GameObject Virus(string name)
     {
-        GameObject virus = Clickable(Body(Visible(name, 0, 0, 0)), 0.15f);
-        virus.tag = "Virus";
+        GameObject virus = Pickup(name, "Virus");
         VirusScript script = virus.AddComponent<VirusScript>();
         script.minEnergyDrain = 0.5f;
         script.maxEnergyDrain = 1.0f;
         script.benignTime = 3;
         script.HitSound = Sound("VirusHit");
         return virus;
+    }
+
+    // A small body that drifts on the field and can touch a cell.
+    private static GameObject Pickup(string name, string tag)
+    {
+        GameObject o = Clickable(Body(Visible(name, 0, 0, 0)), 0.15f);
+        o.tag = tag;
+        return o;
     }
 
     private static GameObject Visible(string name, float x, float y, float z, params Material[] materials)
