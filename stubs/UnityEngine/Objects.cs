@@ -48,7 +48,7 @@ namespace UnityEngine
         {
             this.name = name;
             Host.scene.Add(this);
-            AddComponent<Transform>();
+            components.Add(new Transform { gameObject = this });
         }
 
         internal override bool Dead => destroyed;
