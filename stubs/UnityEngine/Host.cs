@@ -157,7 +157,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (MonoBehaviour b in scene.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour b in Scripts())
             {
                 if (!b.awoken && !b.Dead)
                 {
@@ -167,8 +167,9 @@ namespace UnityEngine
             }
         }
 
-        private static List<MonoBehaviour> Behaviours() =>
-            scene.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken).ToList();
+        private static List<MonoBehaviour> Scripts() => scene.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+
+        private static List<MonoBehaviour> Behaviours() => Scripts().FindAll(b => b.awoken);
 
         // Enter, over and exit for the collider under the mouse; down on a left press, up to the same object on release.
         private static void MouseMessages()
