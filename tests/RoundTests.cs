@@ -5,6 +5,13 @@ using Xunit;
 
 public class RoundTests : GameTest
 {
+    // Stops a drifting body where the cell is, so that they touch on the next frame.
+    private static void HoldOn(Component body, Component cell)
+    {
+        body.rigidbody.velocity = Vector3.zero;
+        body.transform.position = cell.transform.position;
+    }
+
     private static ControllerScript Controller => GameObject.FindWithTag("GameController").GetComponent<ControllerScript>();
 
     [Fact]
@@ -31,8 +38,7 @@ public class RoundTests : GameTest
         Run("wait 2");
         PlayerScript cell = GameObject.Find("Player").GetComponent<PlayerScript>();
         FoodScript food = GameObject.FindWithTag("Food").GetComponent<FoodScript>();
-        food.rigidbody.velocity = Vector3.zero;
-        food.transform.position = cell.transform.position;
+        HoldOn(food, cell);
         string eaten = Run("wait 0.02", "show");
         Assert.Contains("sound FoodHit", eaten);
         Assert.Equal(food.energy, cell.Energy);
@@ -100,8 +106,7 @@ public class RoundTests : GameTest
         Run("wait 3.6");
         PlayerScript cell = GameObject.Find("Player").GetComponent<PlayerScript>();
         VirusScript virus = GameObject.FindWithTag("Virus").GetComponent<VirusScript>();
-        virus.rigidbody.velocity = Vector3.zero;
-        virus.transform.position = cell.transform.position;
+        HoldOn(virus, cell);
         cell.Energy = 0.2f;
         Assert.Matches(@"Virus.\(Clone\) at \(0, 0, -0\.1\) [^\n]* colour RGBA\(0\.3\d\d, 0\.6\d\d", Run("wait 1", "show"));
         Assert.Equal(0.2f, cell.Energy);
