@@ -47,16 +47,17 @@ public class GameSettingsScript
             Serialize(s);
         }
 
-        Stream stream = File.Open(filename, FileMode.Open);
-        XmlSerializer serializer = new XmlSerializer(typeof(GameSettingsScript));
-        XmlReaderSettings readerSettings = new XmlReaderSettings();
-        // No resolver, so the XML is read without loading external references.
-        readerSettings.XmlResolver = null;
-        XmlReader reader = XmlReader.Create(stream, readerSettings);
-        GameSettingsScript returnObject = (GameSettingsScript)serializer.Deserialize(reader);
-        reader.Close();
-        stream.Close();
+        using (Stream stream = File.Open(filename, FileMode.Open))
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(GameSettingsScript));
+            XmlReaderSettings readerSettings = new XmlReaderSettings();
+            // No resolver, so the XML is read without loading external references.
+            readerSettings.XmlResolver = null;
+            XmlReader reader = XmlReader.Create(stream, readerSettings);
+            GameSettingsScript returnObject = (GameSettingsScript)serializer.Deserialize(reader);
+            reader.Close();
 
-        return returnObject;
+            return returnObject;
+        }
     }
 }

@@ -82,11 +82,11 @@ public class StatsScript  {
 			Serialize(statsSettingsToReturn);
 		}
 		
-		Stream fs = File.Open(fileName, FileMode.Open);
-		XmlSerializer serializer = new XmlSerializer(typeof(StatsScript));
-		StatsScript tmpObject = (StatsScript) serializer.Deserialize(XmlReader.Create(fs));
-		fs.Close();
-		return tmpObject;
+		using (Stream fs = File.Open(fileName, FileMode.Open)) {
+			XmlSerializer serializer = new XmlSerializer(typeof(StatsScript));
+			StatsScript tmpObject = (StatsScript) serializer.Deserialize(XmlReader.Create(fs));
+			return tmpObject;
+		}
 	}
 	
 	public static StatsScript DeSerialize(MainGameControllerScript.Difficulty difficulty) {
@@ -97,11 +97,11 @@ public class StatsScript  {
 			StatsScript statsSettingsToReturn  = new StatsScript();
 			Serialize(statsSettingsToReturn, difficulty);
 		}
-		Stream fs = File.Open(fileName, FileMode.Open);
-		XmlSerializer serializer = new XmlSerializer(typeof(StatsScript));
-		StatsScript tmpObject = (StatsScript) serializer.Deserialize(XmlReader.Create(fs));
-		fs.Close();
-		return tmpObject;
+		using (Stream fs = File.Open(fileName, FileMode.Open)) {
+			XmlSerializer serializer = new XmlSerializer(typeof(StatsScript));
+			StatsScript tmpObject = (StatsScript) serializer.Deserialize(XmlReader.Create(fs));
+			return tmpObject;
+		}
 	}	
 	
 	public static void AddGameStats(OneGameStatsScript oneGameStats) {
