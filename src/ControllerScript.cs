@@ -264,19 +264,19 @@ public class ControllerScript : MonoBehaviour {
             GameObject food = Instantiate(foodSpawnObject[0]) as GameObject;
             Vector3 pos = new Vector3();
             // Random point in a disc of radius 5.25, inside the 5.5 border cells are held to.
-            float angle = (float)Random.Range(0,Mathf.PI*2);
-            float length = (float)Random.Range(0,5.25f);
+            float angle = Random.Range(0,Mathf.PI*2);
+            float length = Random.Range(0,5.25f);
             pos.x = Mathf.Cos(angle) * length;
             pos.y = Mathf.Sin(angle) * length;
             pos.z = -0.1f;
 
             Vector3 a = new Vector3();
             Vector3 b = new Vector3();
-            a.x = (float)Random.Range(-1.0f,1.0f);
-            a.y = (float)Random.Range(-1.0f,1.0f);
+            a.x = Random.Range(-1.0f,1.0f);
+            a.y = Random.Range(-1.0f,1.0f);
             a.z = 0.0f;
-            b.x = (float)Random.Range(-1.0f,1.0f);
-            b.y = (float)Random.Range(-1.0f,1.0f);
+            b.x = Random.Range(-1.0f,1.0f);
+            b.y = Random.Range(-1.0f,1.0f);
             b.z = 0.0f;
             // Random small push at a random offset, so the item drifts and spins.
             food.rigidbody.AddForceAtPosition(a*5,b);
@@ -294,19 +294,19 @@ public class ControllerScript : MonoBehaviour {
             lastVirusSpawn = Time.time;
             GameObject virus = Instantiate(virusSpawnObject[nextSpawn]) as GameObject;
             Vector3 pos = new Vector3();
-            float angle = (float)Random.Range(0, Mathf.PI * 2);
-            float length = (float)Random.Range(0, 5.25f);
+            float angle = Random.Range(0, Mathf.PI * 2);
+            float length = Random.Range(0, 5.25f);
             pos.x = Mathf.Cos(angle) * length;
             pos.y = Mathf.Sin(angle) * length;
             pos.z = -0.1f;
 
             Vector3 a = new Vector3();
             Vector3 b = new Vector3();
-            a.x = (float)Random.Range(-1.0f, 1.0f);
-            a.y = (float)Random.Range(-1.0f, 1.0f);
+            a.x = Random.Range(-1.0f, 1.0f);
+            a.y = Random.Range(-1.0f, 1.0f);
             a.z = 0.0f;
-            b.x = (float)Random.Range(-1.0f, 1.0f);
-            b.y = (float)Random.Range(-1.0f, 1.0f);
+            b.x = Random.Range(-1.0f, 1.0f);
+            b.y = Random.Range(-1.0f, 1.0f);
             b.z = 0.0f;
             virus.rigidbody.AddForceAtPosition(a * 5, b);
             virus.transform.position = pos;
@@ -325,9 +325,9 @@ public class ControllerScript : MonoBehaviour {
     {
         return new Vector3
         {
-            x=(float)UnityEngine.Random.Range(minLength, maxLength),
-            y = (float)UnityEngine.Random.Range(minLength, maxLength),
-            z = (float)UnityEngine.Random.Range(minLength, maxLength),            
+            x=UnityEngine.Random.Range(minLength, maxLength),
+            y = UnityEngine.Random.Range(minLength, maxLength),
+            z = UnityEngine.Random.Range(minLength, maxLength),            
         };
     }
 }

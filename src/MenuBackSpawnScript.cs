@@ -40,12 +40,12 @@ public class MenuBackSpawnScript : MonoBehaviour {
 
         Vector3 a = new Vector3();
         Vector3 b = new Vector3();
-        a.x = (float)Random.Range(-1.0f, 1.0f);
-        a.y = (float)-0;
-        a.z = (float)Random.Range(-1.0f, 1.0f); 
-        b.x = (float)Random.Range(-1.0f, 1.0f);
-        b.y = (float)-0;
-        b.z = (float)Random.Range(-1.0f, 1.0f);
+        a.x = Random.Range(-1.0f, 1.0f);
+        a.y = 0.0f;
+        a.z = Random.Range(-1.0f, 1.0f); 
+        b.x = Random.Range(-1.0f, 1.0f);
+        b.y = 0.0f;
+        b.z = Random.Range(-1.0f, 1.0f);
         
         food.transform.position = pos;
         food.rigidbody.AddForceAtPosition(a * 5, b);

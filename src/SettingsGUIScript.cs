@@ -54,7 +54,7 @@ public class SettingsGUIScript : MonoBehaviour {
 
         // detect mouse and play sound
         Rect mouseCheckPos = new Rect(470, 325, 255, 55);
-        Vector2 mousePos = (Vector2)Input.mousePosition;        
+        Vector2 mousePos = Input.mousePosition;        
         // Mouse y counts from the bottom, GUI y from the top, so it is flipped.
         mousePos.y = Screen.height - mousePos.y;
         if (Input.GetMouseButton(0) && (mouseCheckPos.Contains(mousePos))
