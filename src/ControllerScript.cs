@@ -223,9 +223,8 @@ public class ControllerScript : MonoBehaviour {
 
     void UpdateScoresoard()
     {
-        GameObject theTextMesh = GameObject.Find("3dScoreboard");
         // Left-aligns labels to 12 characters and right-aligns values to 6 to form columns.
-        theTextMesh.GetComponent<TextMesh>().text =
+        GameObject.Find("3dScoreboard").GetComponent<TextMesh>().text =
             string.Format("{0,-12} :{1,6}", "Difficulty", MainGameControllerScript.gameSettings.selectedDifficulty.ToString()) +
             string.Format("\r\n{0,-12} :{1,6}", "Points", points.ToString()) +
             string.Format("\r\n{0,-12} :{1,6}", "Virus killed", virusHit.ToString()) +
@@ -243,7 +242,7 @@ public class ControllerScript : MonoBehaviour {
             return;
         }
         Ray coordMouse = Camera.main.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
-        RaycastHit info = new RaycastHit();
+        RaycastHit info;
         if (!Physics.Raycast(coordMouse, out info))
         {
             return;

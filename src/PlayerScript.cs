@@ -174,9 +174,8 @@ public class PlayerScript : MonoBehaviour
     // updates the energy display
     private void UpdateEnergyDisplay()
     {
-        float whatToDisplay = Energy;
         // Rounds down to one decimal, so 1.99 shows 1.9, not 2.0.
-        whatToDisplay = Mathf.Floor(whatToDisplay * 10.0f) / 10.0f;
+        float whatToDisplay = Mathf.Floor(Energy * 10.0f) / 10.0f;
         transform.FindChild("EnergyDisplay").GetComponent<TextMesh>().text = whatToDisplay.ToString("0.0");
     }
 
@@ -211,8 +210,7 @@ public class PlayerScript : MonoBehaviour
         FoodScript otherObject = collisionInfo.gameObject.GetComponent<FoodScript>();
         Energy += otherObject.energy;
 
-        GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
-        ControllerScript control = gameController.GetComponent<ControllerScript>();
+        ControllerScript control = GameObject.FindGameObjectWithTag("GameController").GetComponent<ControllerScript>();
 
         // giving points for food found
         int numCells = GameObject.FindGameObjectsWithTag("Player").Length;

@@ -78,14 +78,12 @@ public class StatsScript  {
 			if(!Directory.Exists(MainGameControllerScript.dataDirectory)) {
 				Directory.CreateDirectory(MainGameControllerScript.dataDirectory);
 			}
-			StatsScript statsSettingsToReturn = new StatsScript();
-			Serialize(statsSettingsToReturn);
+			Serialize(new StatsScript());
 		}
 		
 		using (Stream fs = File.Open(fileName, FileMode.Open)) {
 			XmlSerializer serializer = new XmlSerializer(typeof(StatsScript));
-			StatsScript tmpObject = (StatsScript) serializer.Deserialize(XmlReader.Create(fs));
-			return tmpObject;
+			return (StatsScript) serializer.Deserialize(XmlReader.Create(fs));
 		}
 	}
 	
@@ -94,13 +92,11 @@ public class StatsScript  {
 		// Unlike the parameterless overload, this one does not create the data directory, so it
 		// relies on it already existing.
 		if (!File.Exists(fileName)) {
-			StatsScript statsSettingsToReturn  = new StatsScript();
-			Serialize(statsSettingsToReturn, difficulty);
+			Serialize(new StatsScript(), difficulty);
 		}
 		using (Stream fs = File.Open(fileName, FileMode.Open)) {
 			XmlSerializer serializer = new XmlSerializer(typeof(StatsScript));
-			StatsScript tmpObject = (StatsScript) serializer.Deserialize(XmlReader.Create(fs));
-			return tmpObject;
+			return (StatsScript) serializer.Deserialize(XmlReader.Create(fs));
 		}
 	}	
 	
