@@ -167,14 +167,14 @@ public class ControllerScript : MonoBehaviour {
         // Splitting needs energy above 2.0; each half keeps half, so 3.0 becomes 1.5 and 1.5.
         if (Input.GetMouseButtonDown(1) && selectedPlayerObject.GetComponent<PlayerScript>().Energy > 2.0f)
         {
-            GameObject a = Instantiate(PlayerSpawnObject) as GameObject;
-            SetMaterial(a, unselectedMaterial, 0);
+            GameObject newCell = Instantiate(PlayerSpawnObject) as GameObject;
+            SetMaterial(newCell, unselectedMaterial, 0);
             // The new cell starts at the parent's position with that position as its target, so it
             // stays put until selected.
-            a.GetComponent<PlayerScript>().Distanation = selectedPlayerObject.transform.position;
-            a.transform.position = selectedPlayerObject.transform.position;
+            newCell.GetComponent<PlayerScript>().Distanation = selectedPlayerObject.transform.position;
+            newCell.transform.position = selectedPlayerObject.transform.position;
             float newEnergy = selectedPlayerObject.GetComponent<PlayerScript>().Energy;
-            a.GetComponent<PlayerScript>().Energy = newEnergy / 2;
+            newCell.GetComponent<PlayerScript>().Energy = newEnergy / 2;
             selectedPlayerObject.GetComponent<PlayerScript>().Energy = newEnergy / 2;
             AudioSource.PlayClipAtPoint(splitSound, selectedPlayerObject.transform.position, MainGameControllerScript.gameSettings.effectVolumen);
             cellCount++;
@@ -269,16 +269,16 @@ public class ControllerScript : MonoBehaviour {
             pos.y = Mathf.Sin(angle) * length;
             pos.z = -0.1f;
 
-            Vector3 a = new Vector3();
-            Vector3 b = new Vector3();
-            a.x = Random.Range(-1.0f,1.0f);
-            a.y = Random.Range(-1.0f,1.0f);
-            a.z = 0.0f;
-            b.x = Random.Range(-1.0f,1.0f);
-            b.y = Random.Range(-1.0f,1.0f);
-            b.z = 0.0f;
+            Vector3 force = new Vector3();
+            Vector3 forcePoint = new Vector3();
+            force.x = Random.Range(-1.0f,1.0f);
+            force.y = Random.Range(-1.0f,1.0f);
+            force.z = 0.0f;
+            forcePoint.x = Random.Range(-1.0f,1.0f);
+            forcePoint.y = Random.Range(-1.0f,1.0f);
+            forcePoint.z = 0.0f;
             // Random small push at a random offset, so the item drifts and spins.
-            food.rigidbody.AddForceAtPosition(a*5,b);
+            food.rigidbody.AddForceAtPosition(force*5,forcePoint);
             food.transform.position = pos;
         }
     }
@@ -299,15 +299,15 @@ public class ControllerScript : MonoBehaviour {
             pos.y = Mathf.Sin(angle) * length;
             pos.z = -0.1f;
 
-            Vector3 a = new Vector3();
-            Vector3 b = new Vector3();
-            a.x = Random.Range(-1.0f, 1.0f);
-            a.y = Random.Range(-1.0f, 1.0f);
-            a.z = 0.0f;
-            b.x = Random.Range(-1.0f, 1.0f);
-            b.y = Random.Range(-1.0f, 1.0f);
-            b.z = 0.0f;
-            virus.rigidbody.AddForceAtPosition(a * 5, b);
+            Vector3 force = new Vector3();
+            Vector3 forcePoint = new Vector3();
+            force.x = Random.Range(-1.0f, 1.0f);
+            force.y = Random.Range(-1.0f, 1.0f);
+            force.z = 0.0f;
+            forcePoint.x = Random.Range(-1.0f, 1.0f);
+            forcePoint.y = Random.Range(-1.0f, 1.0f);
+            forcePoint.z = 0.0f;
+            virus.rigidbody.AddForceAtPosition(force * 5, forcePoint);
             virus.transform.position = pos;
         }
     }

@@ -29,26 +29,26 @@ public class MenuBackSpawnScript : MonoBehaviour {
         lastSpawn = Time.time;
         // Picks from the first three entries only, so ObjectList needs at least three.
         int nextSpawn = Random.Range(0, 3);
-        GameObject food = Instantiate(ObjectList[nextSpawn]) as GameObject;
+        GameObject decoration = Instantiate(ObjectList[nextSpawn]) as GameObject;
 
-        Destroy(food, lifeTime);
+        Destroy(decoration, lifeTime);
 
         Vector3 pos = new Vector3();
         pos.x = Random.Range(-20.0f, 20.0f);
         pos.y = -2;
         pos.z = Random.Range(-5.0f, 40.0f);
 
-        Vector3 a = new Vector3();
-        Vector3 b = new Vector3();
-        a.x = Random.Range(-1.0f, 1.0f);
-        a.y = 0.0f;
-        a.z = Random.Range(-1.0f, 1.0f); 
-        b.x = Random.Range(-1.0f, 1.0f);
-        b.y = 0.0f;
-        b.z = Random.Range(-1.0f, 1.0f);
+        Vector3 force = new Vector3();
+        Vector3 forcePoint = new Vector3();
+        force.x = Random.Range(-1.0f, 1.0f);
+        force.y = 0.0f;
+        force.z = Random.Range(-1.0f, 1.0f); 
+        forcePoint.x = Random.Range(-1.0f, 1.0f);
+        forcePoint.y = 0.0f;
+        forcePoint.z = Random.Range(-1.0f, 1.0f);
         
-        food.transform.position = pos;
-        food.rigidbody.AddForceAtPosition(a * 5, b);
-        food.transform.RotateAround(new Vector3(1,0,0),70);
+        decoration.transform.position = pos;
+        decoration.rigidbody.AddForceAtPosition(force * 5, forcePoint);
+        decoration.transform.RotateAround(new Vector3(1,0,0),70);
     }
 }

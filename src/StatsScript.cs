@@ -103,28 +103,28 @@ public class StatsScript  {
 	public static void AddGameStats(OneGameStatsScript oneGameStats) {
 		// Reads, updates and rewrites the file of the currently selected difficulty, so a finished
 		// game counts only toward that difficulty.
-		StatsScript dieseStats = DeSerialize();
+		StatsScript stats = DeSerialize();
 		// Highscore and LongestGame only ever rise; every other total accumulates.
-		if(oneGameStats.Score > dieseStats.Highscore) {
-			dieseStats.Highscore = oneGameStats.Score;
+		if(oneGameStats.Score > stats.Highscore) {
+			stats.Highscore = oneGameStats.Score;
 		}
-		if (oneGameStats.GameTime > dieseStats.LongestGame) {
-			dieseStats.LongestGame = oneGameStats.GameTime;
+		if (oneGameStats.GameTime > stats.LongestGame) {
+			stats.LongestGame = oneGameStats.GameTime;
 		}
-		dieseStats.TotalTimePlayed += oneGameStats.GameTime;
-		dieseStats.GamesPlayed += 1;
-		dieseStats.FoodEaten += oneGameStats.FoodEaten;
-		dieseStats.VirusesKilled += oneGameStats.VirusesKilled;
-		dieseStats.CellCount += oneGameStats.CellCount;
+		stats.TotalTimePlayed += oneGameStats.GameTime;
+		stats.GamesPlayed += 1;
+		stats.FoodEaten += oneGameStats.FoodEaten;
+		stats.VirusesKilled += oneGameStats.VirusesKilled;
+		stats.CellCount += oneGameStats.CellCount;
 
 		// Exponential moving average weighting the new game at one tenth and the stored value at
 		// nine tenths, not a true mean of the last ten games. Starting from 0, a first game of 50
 		// seconds gives 5.0; a second of 50 gives 9.5.
-		dieseStats.Avg10Survivaltime = (dieseStats.Avg10Survivaltime * 9.0f + oneGameStats.GameTime)/10.0f;
-		dieseStats.Avg10FoodEaten = (dieseStats.Avg10FoodEaten * 9.0f + oneGameStats.FoodEaten)/10.0f;
-		dieseStats.Avg10VirusesKilled = (dieseStats.Avg10VirusesKilled * 9.0f + oneGameStats.VirusesKilled)/10.0f;
-		dieseStats.Avg10CellCount = (dieseStats.Avg10CellCount * 9.0f + oneGameStats.CellCount)/10.0f;
+		stats.Avg10Survivaltime = (stats.Avg10Survivaltime * 9.0f + oneGameStats.GameTime)/10.0f;
+		stats.Avg10FoodEaten = (stats.Avg10FoodEaten * 9.0f + oneGameStats.FoodEaten)/10.0f;
+		stats.Avg10VirusesKilled = (stats.Avg10VirusesKilled * 9.0f + oneGameStats.VirusesKilled)/10.0f;
+		stats.Avg10CellCount = (stats.Avg10CellCount * 9.0f + oneGameStats.CellCount)/10.0f;
 
-		Serialize(dieseStats);
+		Serialize(stats);
 	}
 }
