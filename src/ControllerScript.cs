@@ -101,13 +101,13 @@ public class ControllerScript : MonoBehaviour {
                     break;
             }
 
-            SetPlayerDistination();
+            SetPlayerDestination();
            
 
             HandleDivide();
             SpawnFood();
             SpawnVirus();
-            UpdateScoresoard();
+            UpdateScoreboard();
             }
         }
         else if (!dead)
@@ -171,7 +171,7 @@ public class ControllerScript : MonoBehaviour {
             SetMaterial(newCell, unselectedMaterial, 0);
             // The new cell starts at the parent's position with that position as its target, so it
             // stays put until selected.
-            newCell.GetComponent<PlayerScript>().Distanation = selectedPlayerObject.transform.position;
+            newCell.GetComponent<PlayerScript>().Destination = selectedPlayerObject.transform.position;
             newCell.transform.position = selectedPlayerObject.transform.position;
             float newEnergy = selectedPlayerObject.GetComponent<PlayerScript>().Energy;
             newCell.GetComponent<PlayerScript>().Energy = newEnergy / 2;
@@ -221,7 +221,7 @@ public class ControllerScript : MonoBehaviour {
         }
     }
 
-    void UpdateScoresoard()
+    void UpdateScoreboard()
     {
         // Left-aligns labels to 12 characters and right-aligns values to 6 to form columns.
         GameObject.Find("3dScoreboard").GetComponent<TextMesh>().text =
@@ -233,7 +233,7 @@ public class ControllerScript : MonoBehaviour {
             string.Format("\r\n{0,-12} :{1,6}", "GameTime", (Time.time - gameSpawnTime).ToString("0.00"));
     }
 
-    void SetPlayerDistination()
+    void SetPlayerDestination()
     {
         // The target only follows the mouse while the left button is held and the ray hits a
         // collider.
@@ -252,7 +252,7 @@ public class ControllerScript : MonoBehaviour {
         newDist.y = info.point.y;
         // Keeps the target on the play plane at z -0.1.
         newDist.z = -0.1f;
-        selectedPlayerObject.GetComponent<PlayerScript>().Distanation = newDist;
+        selectedPlayerObject.GetComponent<PlayerScript>().Destination = newDist;
     }
 
     void SpawnFood()

@@ -13,7 +13,7 @@ public class PlayerScript : MonoBehaviour
     private float speed;
     public float maxSpeed;
     public float epsilon;
-    private Vector3 distanation;
+    private Vector3 destination;
     private bool onTheMove;
     public AudioClip CellDeath;
 
@@ -63,15 +63,15 @@ public class PlayerScript : MonoBehaviour
         }
     }
 
-    public Vector3 Distanation
+    public Vector3 Destination
     {
         get
         {
-            return distanation;
+            return destination;
         }
         set
         {
-            distanation = value;
+            destination = value;
             onTheMove = true;
         }
     }
@@ -123,21 +123,21 @@ public class PlayerScript : MonoBehaviour
         return ((Time.time > SpawnTime + Lifetime) || (Energy < 0.0f)) ? true : false;
     }
 
-    //move towards the distination
+    //move towards the destination
     private void MovePlayer()
     {
         // Velocity is cleared each frame so only the direct position step moves the cell.
         rigidbody.velocity = new Vector3(0, 0, 0);
         if (onTheMove)
         {
-            Vector3 orginal = transform.position;
-            Vector3 diff = (distanation - orginal);
+            Vector3 original = transform.position;
+            Vector3 diff = (destination - original);
             // Within epsilon of the target the cell stops.
             if (diff.magnitude > epsilon)
             {
                 diff.Normalize();
-                orginal = orginal + diff * Speed * Time.deltaTime;
-                transform.position = orginal;                
+                original = original + diff * Speed * Time.deltaTime;
+                transform.position = original;                
             }
             else
             {
@@ -158,10 +158,10 @@ public class PlayerScript : MonoBehaviour
     //stupit way to update the texture, cause texturing problems where it flipped textures back and forth
 	private void UpdateTexture()    
 	{
-		float precentLived = (Time.time - SpawnTime) / Lifetime;
+		float fractionLived = (Time.time - SpawnTime) / Lifetime;
         // Steps through an 8 by 8 sheet, 64 frames over the lifetime; halfway gives frame 32,
         // column 0, row 3.
-        int theShownTextureIndex = (int)Mathf.Floor(64 * precentLived);
+        int theShownTextureIndex = (int)Mathf.Floor(64 * fractionLived);
         int Xindex = theShownTextureIndex % 8;
         int Yindex = 7 - theShownTextureIndex/8;
         Vector2 temp;
