@@ -1,11 +1,11 @@
 using UnityEngine;
 
 // the stats collected for a single game
+/// <summary>
+/// Summary of one game passed to the stats store.
+/// </summary>
 public class OneGameStatsScript
 {
-    /// <summary>
-    /// Summary of one game passed to the stats store.
-    /// </summary>
     public int Score { get; set; }
     public float GameTime { get; set; }
     public int FoodEaten { get; set; }
